@@ -50,6 +50,11 @@ namespace FastReportFrom
               new FastReport.Design.OpenSaveDialogEventHandler(DesignerSettings_CustomSaveDialog);
             FastReport.Utils.Config.DesignerSettings.CustomSaveReport +=
               new FastReport.Design.OpenSaveReportEventHandler(DesignerSettings_CustomSaveReport);
+            FormClosed += (s, e) =>
+            {
+                FastReport.Utils.Config.DesignerSettings.CustomSaveDialog -= DesignerSettings_CustomSaveDialog;
+                FastReport.Utils.Config.DesignerSettings.CustomSaveReport -= DesignerSettings_CustomSaveReport;
+            };
 
         }
         /// <summary>

@@ -1,0 +1,48 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace DordaVik.Tests
+{
+    // 测试环境：替身服务在本进程里启动一次；模态窗口由代码按顺序应答
+    public static class Env
+    {
+        public static readonly StandIn.Server Server = StandIn.Server.Start();
+
+        // 依次应答弹出的窗口：每个应答拿到当时最上层的可见窗口；应答用完后再弹出的窗口一律取消
+        public static T Answer<T>(Func<T> call, params Action<Form>[] answers)
+        {
+            Queue<Action<Form>> q = new Queue<Action<Form>>(answers);
+            HashSet<Form> busy = new HashSet<Form>();
+            Timer t = new Timer { Interval = 50 };
+            t.Tick += (s, e) =>
+            {
+                Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
+                if (top == null || busy.Contains(top)) return;
+                Action<Form> a = q.Count > 0 ? q.Dequeue() : f => f.DialogResult = DialogResult.Cancel;
+                busy.Add(top);
+                top.BeginInvoke((Action)(() => { try { a(top); } finally { busy.Remove(top); } }));
+            };
+            t.Start();
+            try { return call(); }
+            finally { t.Dispose(); Assert.Empty(q); }
+        }
+
+        public static void Click(Form f, string button)
+        {
+            ((Button)f.Controls.Find(button, true)[0]).PerformClick();
+        }
+
+        // Mono 的消息框把正文放在私有字段里
+        public static string MessageText(Form f)
+        {
+            FieldInfo fi = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+            return fi == null ? f.Text : (string)fi.GetValue(f);
+        }
+    }
+}
