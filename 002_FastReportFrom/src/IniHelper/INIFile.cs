@@ -37,6 +37,11 @@ namespace Ini
             }
 
         }
+
+        public IniFile(string INIPath)
+        {
+            path = INIPath;
+        }
         /// <summary>
         /// Write Data to the INI File
         /// </summary>
