@@ -3,6 +3,7 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
+using DordaVik;
 using FastReportFrom;
 using Newtonsoft.Json.Linq;
 
@@ -10,6 +11,8 @@ namespace Host
 {
     public static class Program
     {
+        static InsuBusiness insu = new InsuBusiness();
+
         [STAThread]
         public static void Main()
         {
@@ -32,6 +35,13 @@ namespace Host
             switch (method)
             {
                 case "Design": return Design(json);
+                case "Init": return insu.Init(json);
+                case "GetPatientInfo": return insu.GetPatientInfo(json);
+                case "Register": return insu.Register(json);
+                case "FeeUpload": return insu.FeeUpload(json);
+                case "Settlement": return insu.Settlement(json);
+                case "AgentFun": return insu.AgentFun(json);
+                case "PlatformDirectConnect": return insu.PlatformDirectConnect(json);
                 default: return "未知的方法：" + method;
             }
         }

@@ -2,8 +2,11 @@
 // /his（HIS 服务）、/insu（医保平台服务）、/center（国家医保中心）。
 // 以旁边的 StandInData.json 为数据，保存收到的内容，据此计算应答。
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Net;
+using System.Linq;
 using System.Text;
 using System.Threading;
 using Newtonsoft.Json.Linq;
@@ -15,6 +18,7 @@ namespace StandIn
         public const string Prefix = "http://127.0.0.1:50180/";
         public JObject Data;
         public JObject Templates = new JObject(); // 模板ID -> 模板内容
+        public List<string> Calls = new List<string>(); // 收到的服务代码与功能号，依次
         private HttpListener listener = new HttpListener();
 
         public static Server Start(string dataFile = null)
@@ -52,17 +56,21 @@ namespace StandIn
                 JObject req = JObject.Parse(body);
                 string path = ctx.Request.Url.AbsolutePath.Trim('/');
                 JObject rtn;
+                byte[] file = null;
                 lock (this)
                 {
+                    Calls.Add((string)(req["code"] ?? req["infno"]));
                     switch (path)
                     {
                         case "his": rtn = His(req); break;
+                        case "insu": rtn = Insu(req); break;
+                        case "center": rtn = Center(req, out file); break;
                         default: rtn = Fail("未知的路径：" + path); break;
                     }
                 }
-                Console.WriteLine(path + " " + (req["code"] ?? req["infno"]) + " -> " + (rtn["errorCode"] ?? rtn["infcode"]));
-                outBytes = Encoding.UTF8.GetBytes(rtn.ToString());
-                ctx.Response.ContentType = "application/json";
+                Console.WriteLine(path + " " + (req["code"] ?? req["infno"]) + " -> " + (rtn["errorCode"] ?? rtn["infcode"]) + " " + (rtn["errorMessage"] ?? rtn["err_msg"]));
+                outBytes = file ?? Encoding.UTF8.GetBytes(rtn.ToString());
+                ctx.Response.ContentType = file == null ? "application/json" : "application/octet-stream";
             }
             catch (Exception ex)
             {
@@ -81,6 +89,28 @@ namespace StandIn
         private static JObject Fail(string message)
         {
             return new JObject { ["errorCode"] = -1, ["errorMessage"] = message };
+        }
+
+        private static decimal D(JToken t)
+        {
+            return t == null || t.Type == JTokenType.Null || t.ToString() == "" ? 0 : decimal.Parse(t.ToString(), CultureInfo.InvariantCulture);
+        }
+
+        private static decimal Round(decimal d)
+        {
+            return Math.Round(d, 2, MidpointRounding.AwayFromZero);
+        }
+
+        // 按字典给代码加上名称：字典中有的键 k，加 k_name
+        private JObject Named(JObject jo)
+        {
+            JObject named = (JObject)jo.DeepClone();
+            foreach (JProperty p in jo.Properties())
+            {
+                JToken row = Data["dictionary"][p.Name]?.FirstOrDefault(r => (string)r["value"] == p.Value.ToString());
+                if (row != null) named[p.Name + "_name"] = row["label"];
+            }
+            return named;
         }
     }
 

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -30,12 +32,41 @@ namespace DordaVik.Tests
             };
             t.Start();
             try { return call(); }
-            finally { t.Dispose(); Assert.Empty(q); }
+            finally { t.Dispose(); Assert.True(q.Count == 0, "未应答的窗口：" + q.Count); }
         }
 
         public static void Click(Form f, string button)
         {
             ((Button)f.Controls.Find(button, true)[0]).PerformClick();
+        }
+
+        public static readonly Action<Form> OK = f => Click(f, "btnOK");
+        public static readonly Action<Form> Cancel = f => Click(f, "btnCancel");
+
+        // 读卡方式：0 电子凭证扫码，1 身份证，2 社保卡，3 电子凭证刷脸
+        public static Action<Form> Card(int index, string id = "")
+        {
+            return f =>
+            {
+                ((ComboBox)f.Controls.Find("cbCardType", true)[0]).SelectedIndex = index;
+                f.Controls.Find("txtID", true)[0].Text = id;
+                Click(f, "btnOK");
+            };
+        }
+
+        // 示例会话中该方法（与业务类型）的第一行入参
+        public static JObject Line(string method, string businessType = "")
+        {
+            string line = File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "session.txt"))
+                .First(l => l.StartsWith(method + " ") && l.Contains("\"businessType\":\"" + businessType + "\"") == (businessType != ""));
+            return JObject.Parse(line.Substring(method.Length + 1));
+        }
+
+        // 像宿主一样调用插件，并按顺序应答弹出的窗口
+        public static JObject Call(string method, JObject json, params Action<Form>[] answers)
+        {
+            Assert.NotNull(Server);
+            return JObject.Parse(Answer(() => Host.Program.Call(method, json.ToString()), answers));
         }
 
         // Mono 的消息框把正文放在私有字段里

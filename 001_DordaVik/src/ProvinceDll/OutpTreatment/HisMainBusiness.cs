@@ -4,6 +4,7 @@ using DordaVik.Entity;
 using DordaVik.Forms;
 using DordaVik.Helper;
 using DordaVik.Variables;
+using Ini;
 using System;
 using System.Data;
 using System.Linq;
@@ -26,9 +27,9 @@ namespace DordaVik.Business
         public void getHisConfingue(out IrisConfigue con)
         {
             IniFile cfg = new IniFile(Global.curEvt.path + "\\INSUConfigure.ini");
-            con.ip = cfg.ReadValue("HIS", "ip");
-            con.url = cfg.ReadValue("HIS", "url");
-            con.authorization = cfg.ReadValue("HIS", "authorization");
+            con.ip = cfg.IniReadValue("HIS", "ip");
+            con.url = cfg.IniReadValue("HIS", "url");
+            con.authorization = cfg.IniReadValue("HIS", "authorization");
         }
 
         /// <summary>
@@ -38,16 +39,16 @@ namespace DordaVik.Business
         public void getInsuConfingue(out IrisConfigue con)
         {
             IniFile cfg = new IniFile(Global.curEvt.path + "\\INSUConfigure.ini");
-            con.ip = cfg.ReadValue("INSU", "ip");
-            con.url = cfg.ReadValue("INSU", "url");
-            con.authorization = cfg.ReadValue("INSU", "authorization");
+            con.ip = cfg.IniReadValue("INSU", "ip");
+            con.url = cfg.IniReadValue("INSU", "url");
+            con.authorization = cfg.IniReadValue("INSU", "authorization");
         }
 
         public void getLocalConfingue()
         {
             IniFile cfg = new IniFile(Global.curEvt.path + "\\INSUConfigure.ini");
-            Global.curEvt.ext.isOpenAnalysis = cfg.ReadValue("PreAndInProcessAnalysis", "isOpenAnalysis") == "1";
-            Global.curEvt.ext.centerMode = cfg.ReadValue("YB", "mode"); //医保使用的中心地址 0互联网 1专线
+            Global.curEvt.ext.isOpenAnalysis = cfg.IniReadValue("PreAndInProcessAnalysis", "isOpenAnalysis") == "1";
+            Global.curEvt.ext.centerMode = cfg.IniReadValue("YB", "mode"); //医保使用的中心地址 0互联网 1专线
         }
 
         #endregion
@@ -427,16 +428,16 @@ namespace DordaVik.Business
                         JObject Pr = new JObject();
                         Pr.Add("data", EData);
                         InvokeHelper ih = new InvokeHelper();
-                        JObject joCenterRtn = ih.invokeCenterService("1101", JsonHelper.setCenterInpar("1101", Pr));
-                        if (JsonHelper.parseCenterRtnValue(joCenterRtn, out errInfo) != 0)
+                        JObject joCenterRtn1101 = ih.invokeCenterService("1101", JsonHelper.setCenterInpar("1101", Pr));
+                        if (JsonHelper.parseCenterRtnValue(joCenterRtn1101, out errInfo) != 0)
                         {
                             outParam = "读卡失败：" + errInfo;
                             return -1;
                         }
                         else
                         {
-                            Global.pat.insuplc_admdvs = JsonHelper.getDestValue(joCenterRtn, "output.insuinfo[0].insuplc_admdvs");
-                            outParam = joCenterRtn.ToString();
+                            Global.pat.insuplc_admdvs = JsonHelper.getDestValue(joCenterRtn1101, "output.insuinfo[0].insuplc_admdvs");
+                            outParam = joCenterRtn1101.ToString();
                             return 0;
                         }
                     }
@@ -999,7 +1000,7 @@ namespace DordaVik.Business
                     //住院初始化特殊病种信息
                     JObject jbsMdtrtInfo = JObject.Parse(Global.pat.ExpContent);
                     f.claTrtFlag = JsonHelper.getDestValue(jbsMdtrtInfo, "cla_trt_flag");
-                    f.unifPayStdType = JsonHelper.getDestValue(jbsMdtrtInfo, "unif_pay_std_type");
+                    f.unifPayStdType = JsonHelper.getDestValue(jbsMdtrtInfo, "unif_pay_std_typ");
                     f.traumaFlag = JsonHelper.getDestValue(jbsMdtrtInfo, "trum_flag");
                     f.iptTypeCode = JsonHelper.getDestValue(jbsMdtrtInfo, "ipt_type");
                     f.relTtpFlag = JsonHelper.getDestValue(jbsMdtrtInfo, "rel_ttp_flag");
@@ -1251,8 +1252,8 @@ namespace DordaVik.Business
 
                     if (f.ShowDialog() == DialogResult.OK)
                     {
-                        string diseCodg = "";
-                        string diseName = "";
+                        string diseCodg = f.diseCodg;
+                        string diseName = f.diseName;
                         if (string.IsNullOrEmpty(f.diseCodg))
                         {
                             diseCodg = JsonHelper.getDestValue(jbpdRtn, "mdtrtinfo.dscg_maindiag_code");
