@@ -24,10 +24,10 @@ namespace DordaVik.Tests
         }
 
         // 张三（扫电子凭证）入院登记并上传费用，返回中心的就诊ID
-        private static string AdmitWithFees()
+        private static string AdmitWithFees(Action<Form> form = null)
         {
             ReadCard("1001", Env.Card(0), Env.OK);
-            string mdtrtID = (string)Env.Call("Register", Env.Line("Register", "Z2"), Env.OK)["output"]["result"]["mdtrt_id"];
+            string mdtrtID = (string)Env.Call("Register", Env.Line("Register", "Z2"), form ?? Env.OK)["output"]["result"]["mdtrt_id"];
             Assert.Equal(0, (int)Env.Call("FeeUpload", Env.Line("FeeUpload", "Z3"))["errorCode"]);
             S.Calls.Clear();
             return mdtrtID;
@@ -131,8 +131,11 @@ namespace DordaVik.Tests
         [Fact]
         public void SettlementZ4PreSettles()
         {
-            string mdtrtID = AdmitWithFees();
-            JObject r = Settle("Z4", Env.OK, Env.OK);
+            // 入院时选的统筹支付方式，出院登记界面带出
+            string mdtrtID = AdmitWithFees(f => { ((ComboBox)f.Controls.Find("cbxUnifPayStdType", true)[0]).SelectedIndex = 1; Env.OK(f); });
+            int unifPayStdType = -1;
+            JObject r = Settle("Z4", f => { unifPayStdType = ((ComboBox)f.Controls.Find("cbxUnifPayStdType", true)[0]).SelectedIndex; Env.OK(f); }, Env.OK);
+            Assert.Equal(1, unifPayStdType);
             Assert.Equal(0, (int)r["errorCode"]);
             Assert.Equal("464", (string)r["Settlement"]["medfee_sumamt"]);
             Assert.Equal(new[] { "1192", "09010044", "09010045", "04020002", "2402", "2303", "04020005", "09010046" }, S.Calls);

@@ -37,8 +37,8 @@ namespace DordaVik
         {
             return run("读卡", () =>
             {
+                Global.pat = new Patients(); //新读卡即新患者
                 JObject jo = begin(InParam, out string bt);
-                Global.pat = new Patients();
                 Global.pat.adm_Dr = JsonHelper.getDestValue(jo, "params[0].admID");
                 if (hisMain.readCard(out string card) != 0) return fail("读卡", card);
                 if (hisMain.showPatInfo(card, out string patInfo) != 0) return fail("患者参保信息", patInfo);

@@ -101,11 +101,7 @@ namespace DordaVik.Forms
 
         private void dgvDiagnose_DataBindingComplete(object sender, DataGridViewBindingCompleteEventArgs e)
         {
-            foreach (DataGridViewColumn c in dgvDiagnose.Columns)
-            {
-                string h;
-                if (dicHead.TryGetValue(c.DataPropertyName, out h)) c.HeaderText = h;
-            }
+            GridHelper.setHeaders(dgvDiagnose, dicHead);
         }
 
         /// <summary>

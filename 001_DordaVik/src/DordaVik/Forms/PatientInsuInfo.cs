@@ -51,43 +51,13 @@ namespace DordaVik.Forms
                 n++;
             }
             lblBaseInfo.Text = s;
-            dgvInsuInfo.DataSource = toTable(joData == null ? null : joData["insuinfo"] as JArray);
-            dgvIdetInfo.DataSource = toTable(joData == null ? null : joData["idetinfo"] as JArray);
-        }
-
-        /// <summary>
-        /// JArray转DataTable，类型不一致时按字符串逐行转换，行顺序与数组一致
-        /// </summary>
-        private static DataTable toTable(JArray ja)
-        {
-            if (ja == null || ja.Count == 0) return new DataTable();
-            try
-            {
-                return ja.ToObject<DataTable>();
-            }
-            catch (Exception)
-            {
-                DataTable dt = new DataTable();
-                foreach (JToken t in ja)
-                {
-                    JObject jo = t as JObject ?? new JObject();
-                    foreach (JProperty p in jo.Properties())
-                        if (!dt.Columns.Contains(p.Name)) dt.Columns.Add(p.Name, typeof(string));
-                    DataRow dr = dt.NewRow();
-                    foreach (JProperty p in jo.Properties()) dr[p.Name] = p.Value.ToString();
-                    dt.Rows.Add(dr);
-                }
-                return dt;
-            }
+            dgvInsuInfo.DataSource = GridHelper.toTable(joData == null ? null : joData["insuinfo"] as JArray);
+            dgvIdetInfo.DataSource = GridHelper.toTable(joData == null ? null : joData["idetinfo"] as JArray);
         }
 
         private void dgv_DataBindingComplete(object sender, DataGridViewBindingCompleteEventArgs e)
         {
-            foreach (DataGridViewColumn c in ((DataGridView)sender).Columns)
-            {
-                string h;
-                if (dicHead.TryGetValue(c.DataPropertyName, out h)) c.HeaderText = h;
-            }
+            GridHelper.setHeaders((DataGridView)sender, dicHead);
         }
 
         /// <summary>

@@ -23,38 +23,12 @@ namespace DordaVik.Forms
             JArray ja = null;
             if (joRtn != null && joRtn["output"] is JObject)
                 ja = joRtn["output"]["result"] as JArray;
-            DataTable dt = new DataTable();
-            if (ja != null && ja.Count > 0)
-            {
-                try
-                {
-                    dt = ja.ToObject<DataTable>();
-                }
-                catch (Exception)
-                {
-                    //类型不一致时逐行按字符串转换
-                    dt = new DataTable();
-                    foreach (JToken t in ja)
-                    {
-                        JObject jo = t as JObject ?? new JObject();
-                        foreach (JProperty p in jo.Properties())
-                            if (!dt.Columns.Contains(p.Name)) dt.Columns.Add(p.Name, typeof(string));
-                        DataRow dr = dt.NewRow();
-                        foreach (JProperty p in jo.Properties()) dr[p.Name] = p.Value.ToString();
-                        dt.Rows.Add(dr);
-                    }
-                }
-            }
-            dgvResult.DataSource = dt;
+            dgvResult.DataSource = GridHelper.toTable(ja);
         }
 
         private void dgvResult_DataBindingComplete(object sender, DataGridViewBindingCompleteEventArgs e)
         {
-            foreach (DataGridViewColumn c in dgvResult.Columns)
-            {
-                string h;
-                if (dicHead.TryGetValue(c.DataPropertyName, out h)) c.HeaderText = h;
-            }
+            GridHelper.setHeaders(dgvResult, dicHead);
         }
 
         /// <summary>
