@@ -129,6 +129,13 @@ namespace DordaVik.Tests
         }
 
         [Fact]
+        public void FeeUploadM3SendsTheBatchWhenARefundIsLast()
+        {
+            string mdtrtID = OutpatientWithFees(); // 2001 的最后一行是退费
+            Assert.Equal(new[] { "F2001-1", "F2001-2" }, ((JObject)S.Visits[mdtrtID]["fees"]).Properties().Select(p => p.Name));
+        }
+
+        [Fact]
         public void SettlementZ4PreSettles()
         {
             // 入院时选的统筹支付方式，出院登记界面带出

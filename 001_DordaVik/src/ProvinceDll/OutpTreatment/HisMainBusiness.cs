@@ -1405,12 +1405,11 @@ namespace DordaVik.Business
                     joEx.Add("er_flag", "0");
                     joEx.Add("minpacunt_trac_cnt", jaFeeDetail[i]["minpacunt_trac_cnt"].ToString());
                     jaFeeDetail[i]["exp_content"] = joEx;
-                    if (jaFeeDetail[i]["validFlag"].ToString() == "N")
+                    if (jaFeeDetail[i]["validFlag"].ToString() != "N")
                     {
-                        continue;
+                        ja.Add(jaFeeDetail[i]);
                     }
-                    ja.Add(jaFeeDetail[i]);
-                    if ((i + 1) % singleCount == 0 || i + 1 == jaFeeDetail.Count)
+                    if (ja.Count > 0 && ((i + 1) % singleCount == 0 || i + 1 == jaFeeDetail.Count))
                     {
                         #region 组装中心传参
                         JObject Parameter = new JObject();
