@@ -59,6 +59,7 @@ namespace Host
             {
                 Console.Error.WriteLine(ex.Message);
             }
+            f.Dispose();
             return f.outstring;
         }
     }

@@ -1,6 +1,6 @@
 // 替身：FastReport 报表组件（商业组件，NuGet 不提供）。
 // 只含 DesignForm、DesignForm.Designer.cs 与 PrintPrepare 用到的成员，朴素实现：
-// Report 保存模板 XML 与注册的数据，Save 写出模板，Design 打开一个朴素的设计窗口；
+// Report 保存模板 XML 与注册的数据，Save 写出模板；
 // DesignerControl 显示模板与数据源，“保存”触发 Config.DesignerSettings.CustomSaveReport。不做报表渲染。
 using System;
 using System.ComponentModel;
@@ -41,21 +41,6 @@ namespace FastReport
         // 替身不渲染报表
         public void Prepare()
         {
-        }
-
-        public void Design()
-        {
-            using (Form f = new Form())
-            {
-                FastReport.Design.StandardDesigner.DesignerControl c = new FastReport.Design.StandardDesigner.DesignerControl();
-                c.Dock = DockStyle.Fill;
-                c.Report = this;
-                c.RefreshLayout();
-                f.Text = "报表设计器";
-                f.Size = new System.Drawing.Size(900, 560);
-                f.Controls.Add(c);
-                f.ShowDialog();
-            }
         }
     }
 

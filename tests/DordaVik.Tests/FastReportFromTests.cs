@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Net;
 using FileInfoClass;
 using HttpServices;
 using Ini;
@@ -13,29 +14,29 @@ namespace DordaVik.Tests
     {
         private const string Xml = "<Report><Text>{Fee.name}</Text></Report>";
 
-        private static string DesignJson(string templateID)
+        private static string DesignJson(string templateID, string dataIP = "http://127.0.0.1:50180")
         {
             return new JObject
             {
                 ["params"] = new JArray(new JObject
                 {
                     ["reportTemplateDate"] = new JObject { ["reportTemplate"] = new JObject { ["templateID"] = templateID, ["printer"] = "", ["contentXML"] = Xml } },
-                    ["dataURL"] = new JObject { ["dataIP"] = "http://127.0.0.1:50180", ["urlAddress"] = "his", ["authorization"] = "" },
+                    ["dataURL"] = new JObject { ["dataIP"] = dataIP, ["urlAddress"] = "his", ["authorization"] = "" },
                     ["dataResult"] = new JObject { ["Fee"] = new JArray(new JObject { ["name"] = "阿莫西林" }) }
                 }),
                 ["session"] = new JArray(new JObject { ["userCode"] = "demo" })
             }.ToString();
         }
 
-        // 设计器里保存：模板送到 HIS，HIS 的应答显示出来
+        // 设计器里保存：模板送到 HIS，HIS 的应答显示出来；只打开内嵌设计器的这一个窗口
         private static string SaveInDesigner(string templateID, out string shown)
         {
-            string msg = null;
+            string msg = null, designer = null;
             string outstring = Env.Answer(() => Host.Program.Design(DesignJson(templateID)),
-                f => Env.Click(f, "btnSave"),
+                f => { designer = f.Name; Env.Click(f, "btnSave"); },
                 f => { msg = Env.MessageText(f); f.Close(); },
-                f => f.Close(),
                 f => f.Close());
+            Assert.Equal("DesignForm", designer);
             shown = msg;
             return outstring;
         }
@@ -58,6 +59,22 @@ namespace DordaVik.Tests
             Assert.Equal("模板ID不能为空", shown);
         }
 
+        // HIS 连不上：每次保存都显示原因，outstring 记下失败
+        [Fact]
+        public void SaveFailingTwiceShowsTheErrorEachTime()
+        {
+            string first = null, second = null;
+            string outstring = Env.Answer(() => Host.Program.Design(DesignJson("T02", "http://127.0.0.1:9")),
+                f => Env.Click(f, "btnSave"),
+                f => { first = Env.MessageText(f); f.Close(); },
+                f => Env.Click(f, "btnSave"),
+                f => { second = Env.MessageText(f); f.Close(); },
+                f => f.Close());
+            Assert.False(string.IsNullOrEmpty(first));
+            Assert.Equal(first, second);
+            Assert.Equal("-1", (string)JObject.Parse(outstring)["errorCode"]);
+        }
+
         [Fact]
         public void BadJsonAnswersError()
         {
@@ -76,6 +93,8 @@ namespace DordaVik.Tests
             Assert.Equal(0, (int)JObject.Parse(c.HISHTTPServices(req))["errorCode"]);
             // 给出的 url 优先：医保平台不认 HIS 的服务代码
             Assert.NotEqual(0, (int)JObject.Parse(c.HISHTTPServices(req, "http://127.0.0.1:50180", "insu", "k"))["errorCode"]);
+            // 不许用 SSL 3.0
+            Assert.False(ServicePointManager.SecurityProtocol.HasFlag(SecurityProtocolType.Ssl3));
 
             string rtn = c.InsuPTHTTPServices("平台测试", req);
             string log = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "log", DateTime.Now.ToString("yyyyMMdd") + ".log"));

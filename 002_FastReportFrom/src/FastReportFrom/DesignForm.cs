@@ -76,13 +76,12 @@ namespace FastReportFrom
             //窗体加载的时候,不要忘记reload报表： 
             designerControl1.Report = dReport;
             designerControl1.RefreshLayout();
-            if (!string.IsNullOrEmpty(reportTemplateDateObj["reportTemplate"]["printer"].ToString()))
+            if (!string.IsNullOrEmpty(reportTemplateDateObj["reportTemplate"]["printer"]?.ToString()))
             {
                 dReport.PrintSettings.Printer = reportTemplateDateObj["reportTemplate"]["printer"].ToString();
             }
             
             dReport.Prepare();
-            dReport.Design();
 
         }
 
@@ -171,8 +170,8 @@ namespace FastReportFrom
                 }
                 catch (Exception ex)
                 {
-                    jObject.Add("errorCode", "-1");
-                    jObject.Add("errorMessage", ex.Message);
+                    jObject["errorCode"] = "-1";
+                    jObject["errorMessage"] = ex.Message;
                     outstring = jObject.ToString();
 
                     MessageBox.Show(ex.Message);

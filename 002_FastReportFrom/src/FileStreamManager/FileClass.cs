@@ -70,7 +70,7 @@ namespace FileInfoClass
             }
         }
 
-        public  void WriteFile(string path, string content)
+        public  bool WriteFile(string path, string content)
         {
             try
             {
@@ -83,9 +83,11 @@ namespace FileInfoClass
                 StreamWriter sw = new StreamWriter(fs);
                 sw.WriteLine(content);
                 sw.Close();
+                return true;
             }
             catch (Exception ex)
             {
+                return false;
             }
 
 
