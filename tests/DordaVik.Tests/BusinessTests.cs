@@ -173,7 +173,8 @@ namespace DordaVik.Tests
         public void SettlementM5SettlesOutpatient()
         {
             string mdtrtID = OutpatientWithFees();
-            JObject r = Settle("M5", Env.Card(1, Li), Env.OK, Env.OK);
+            JObject r = Settle("M5", Env.Card(1, Li, "李四"), Env.OK, Env.OK);
+            Assert.Equal("李四", Global.pat.name); // 身份核验按录入的姓名查人员
             Assert.Equal(22m, (decimal)r["output"]["setlinfo"]["medfee_sumamt"]);
             Assert.Equal(13.2m, (decimal)r["output"]["setlinfo"]["fund_pay_sumamt"]);
             Assert.Contains("2206", S.Calls);

@@ -44,12 +44,13 @@ namespace DordaVik.Tests
         public static readonly Action<Form> Cancel = f => Click(f, "btnCancel");
 
         // 读卡方式：0 电子凭证扫码，1 身份证，2 社保卡，3 电子凭证刷脸
-        public static Action<Form> Card(int index, string id = "")
+        public static Action<Form> Card(int index, string id = "", string name = "")
         {
             return f =>
             {
                 ((ComboBox)f.Controls.Find("cbCardType", true)[0]).SelectedIndex = index;
                 f.Controls.Find("txtID", true)[0].Text = id;
+                f.Controls.Find("txtName", true)[0].Text = name;
                 Click(f, "btnOK");
             };
         }

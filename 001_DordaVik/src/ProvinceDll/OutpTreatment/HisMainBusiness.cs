@@ -249,6 +249,10 @@ namespace DordaVik.Business
             {
                 outParam = "异常：" + ex.Message;
             }
+            finally
+            {
+                cg.Dispose();
+            }
             return -1;
         }
 
@@ -359,6 +363,7 @@ namespace DordaVik.Business
                             {
                                 Global.pat.certType = "01";
                                 Global.pat.mdtrtcertType = "02";
+                                Global.pat.name = "";
                             }
                             else
                             {
@@ -366,9 +371,8 @@ namespace DordaVik.Business
                                 Global.pat.mdtrtcertNO = cg.ID;
                                 Global.pat.certType = "01";
                                 Global.pat.certNO = cg.ID;
-                                Global.pat.name = cg.Name;
+                                Global.pat.name = cg.PatName;
                             }
-                            Global.pat.name = "";
                             Global.pat.card.SN = "";
                         }
                         else if (cg.cardType == "03")// 社保卡认证
@@ -473,6 +477,10 @@ namespace DordaVik.Business
                 outParam = "异常：" + ex.Message;
                 return -1;
             }
+            finally
+            {
+                cg.Dispose();
+            }
         }
 
         /// <summary>
@@ -551,6 +559,10 @@ namespace DordaVik.Business
 
                 outparam = JsonHelper.setExceptionJson(-1, "患者参保信息展示", ex.Message).ToString();
                 return -1;
+            }
+            finally
+            {
+                pii.Dispose();
             }
         }
 
@@ -720,10 +732,11 @@ namespace DordaVik.Business
             {
                 JObject jbpdRtn = JObject.Parse(patDiaRtn);
                 JObject InpatientRegister = new JObject();              
+                OutpatientRegistration f = null;
                 try
                 {
                     JArray jaDiseinfo = JArray.Parse(JsonHelper.getDestValue(jbpdRtn, "diseinfo"));
-                    OutpatientRegistration f = new OutpatientRegistration();
+                    f = new OutpatientRegistration();
                     //初始化险种类型
                     System.Data.DataTable dtInsurance = (DataTable)f.dblkcbxInsuranceType.DataSource;
                     for (int i = 0; i < dtInsurance.Rows.Count; i++)
@@ -852,6 +865,10 @@ namespace DordaVik.Business
                     regInfo = "登记界面显示异常：" + ex.Message;
                     return -1;
                 }
+                finally
+                {
+                    f?.Dispose();
+                }
 
             }
 
@@ -864,6 +881,7 @@ namespace DordaVik.Business
         public int showDischargeRegisterForm(string funNO, JObject joSumFee, JObject joHisRtnInfo, out string outParam)
         {
             outParam = "";
+            OutpatientRegistration f = null;
             try
             {
                 #region//处理诊断
@@ -879,7 +897,7 @@ namespace DordaVik.Business
                 //dise_dor_name  诊断医生姓名
                 //diag_time  诊断时间
                 JArray jaDiseinfo = JArray.Parse(JsonHelper.getDestValue(joHisRtnInfo, "diseinfo"));
-                OutpatientRegistration f = new OutpatientRegistration();
+                f = new OutpatientRegistration();
                 ((Control)f.dblkcbxInsuranceType).Enabled = true;
                 #region/////初始化界面值
                 //初始化险种类型
@@ -1156,6 +1174,10 @@ namespace DordaVik.Business
                 outParam = "showDischargeRegisterForm 异常：" + ex.Message;
                 return -1;
             }
+            finally
+            {
+                f?.Dispose();
+            }
         }
         /// <summary>
         /// 门诊登记
@@ -1173,11 +1195,12 @@ namespace DordaVik.Business
             {
                 JObject jbpdRtn = JObject.Parse(patDiaRtn);
                 JObject RegisterData = new JObject();
+                OutpatientRegistration f = null;
 
                 try
                 {
                     JArray jaDiseinfo = JArray.Parse(JsonHelper.getDestValue(jbpdRtn, "diseinfo"));
-                    OutpatientRegistration f = new OutpatientRegistration();
+                    f = new OutpatientRegistration();
                     //初始化险种类型
                     System.Data.DataTable dtInsurance = (DataTable)f.dblkcbxInsuranceType.DataSource;
                     for (int i = 0; i < dtInsurance.Rows.Count; i++)
@@ -1340,6 +1363,10 @@ namespace DordaVik.Business
                     regInfo = "登记界面显示异常：" + ex.Message;
                     return -1;
                 }
+                finally
+                {
+                    f?.Dispose();
+                }
             }
         }
         #endregion
@@ -1501,6 +1528,7 @@ namespace DordaVik.Business
             catch (Exception ex)
             {
                 Global.writeLog("GetRegPatInfo(" + businessType + ")", JsonHelper.Compress(joInparam), "PAT结构体设置异常：" + ex.Message);
+                throw;
             }
         }
         public void GetFeeHisInfo(string businessType, JObject joInparam, out Patients pat)
@@ -1726,9 +1754,10 @@ namespace DordaVik.Business
         public int showSettlementForm(JObject joSettlement, out string outParam)
         {
             outParam = "";
+            SettlementInfo s = null;
             try
             {
-                SettlementInfo s = new SettlementInfo(joSettlement);
+                s = new SettlementInfo(joSettlement);
                 if (s.ShowDialog() == DialogResult.OK)
                 {
                     return 0;
@@ -1743,6 +1772,10 @@ namespace DordaVik.Business
             {
                 outParam = "showSettlementForm 异常：" + ex.Message;
                 return -1;
+            }
+            finally
+            {
+                s?.Dispose();
             }
         }
 
@@ -2063,6 +2096,7 @@ namespace DordaVik.Business
         {
             outparam = "";
             int iRet = 0;
+            PreAndInProcessAnalysisForm frm = null;
             try
             {
                 //his取医嘱数据并传给3101
@@ -2094,7 +2128,7 @@ namespace DordaVik.Business
                 if (joInfoList.HasValues && joInfoList.Count > 0)
                 {
                     #region 调用独立界面供外部调用
-                    PreAndInProcessAnalysisForm frm = new PreAndInProcessAnalysisForm(joRtn);
+                    frm = new PreAndInProcessAnalysisForm(joRtn);
                     if (frm.ShowDialog() == DialogResult.OK)
                     {
                         return 0;
@@ -2112,6 +2146,10 @@ namespace DordaVik.Business
             {
                 outparam = ex.Message;
                 return -1;
+            }
+            finally
+            {
+                frm?.Dispose();
             }
         }
         /// <summary>
