@@ -9,7 +9,7 @@ using Xunit;
 
 namespace DordaVik.Tests
 {
-    // 002_FastReportFrom：报表设计窗口，INI、HTTP 与文件帮助类
+    // FastReportFrom：报表设计窗口，INI、HTTP 与文件帮助类
     public class FastReportFromTests
     {
         private const string Xml = "<Report><Text>{Fee.name}</Text></Report>";
