@@ -535,7 +535,7 @@ namespace DordaVik.Business
                     }
                     else
                     {
-                        ((JToken)patInfoJson.Property("output")).AddBeforeSelf(new JProperty("selectedInsuInfo", cardinfo));
+                        patInfoJson.Property("output").AddBeforeSelf(new JProperty("selectedInsuInfo", cardinfo));
                     }
                     if (patInfoJson["selectedIdInfo"] != null)
                     {
@@ -543,7 +543,7 @@ namespace DordaVik.Business
                     }
                     else
                     {
-                        ((JToken)patInfoJson.Property("output")).AddBeforeSelf(new JProperty("selectedIdInfo", selectedIdInfo));
+                        patInfoJson.Property("output").AddBeforeSelf(new JProperty("selectedIdInfo", selectedIdInfo));
                     }
                     outparam = patInfoJson.ToString();
                     return 0;
@@ -743,7 +743,7 @@ namespace DordaVik.Business
                     {
                         if (dtInsurance.Rows[i]["Code"].ToString() == Global.pat.insuType)
                         {
-                            ((Control)f.dblkcbxInsuranceType).Text = dtInsurance.Rows[i]["Name"].ToString();
+                            f.dblkcbxInsuranceType.Text = dtInsurance.Rows[i]["Name"].ToString();
                             f.insuType = dtInsurance.Rows[i]["Code"].ToString();
                         }
                     }
@@ -753,7 +753,7 @@ namespace DordaVik.Business
                     {
                         if (dtMedical.Rows[i]["Code"].ToString() == "21")
                         {
-                            ((Control)f.dblkcbxMedicalType).Text = dtMedical.Rows[i]["Name"].ToString();
+                            f.dblkcbxMedicalType.Text = dtMedical.Rows[i]["Name"].ToString();
                             f.med_type = dtMedical.Rows[i]["Code"].ToString();
                         }
                     }
@@ -898,7 +898,7 @@ namespace DordaVik.Business
                 //diag_time  诊断时间
                 JArray jaDiseinfo = JArray.Parse(JsonHelper.getDestValue(joHisRtnInfo, "diseinfo"));
                 f = new OutpatientRegistration();
-                ((Control)f.dblkcbxInsuranceType).Enabled = true;
+                f.dblkcbxInsuranceType.Enabled = true;
                 #region/////初始化界面值
                 //初始化险种类型
                 DataTable dtInsurance = (DataTable)f.dblkcbxInsuranceType.DataSource;
@@ -906,7 +906,7 @@ namespace DordaVik.Business
                 {
                     if (dtInsurance.Rows[i]["Code"].ToString() == Global.pat.insuType)
                     {
-                        ((Control)f.dblkcbxInsuranceType).Text = dtInsurance.Rows[i]["Name"].ToString();
+                        f.dblkcbxInsuranceType.Text = dtInsurance.Rows[i]["Name"].ToString();
                         f.insuType = dtInsurance.Rows[i]["Code"].ToString();
                     }
                 }
@@ -916,7 +916,7 @@ namespace DordaVik.Business
                 {
                     if (dtMedical.Rows[i]["Code"].ToString() == Global.pat.medType)
                     {
-                        ((Control)f.dblkcbxMedicalType).Text = dtMedical.Rows[i]["Name"].ToString();
+                        f.dblkcbxMedicalType.Text = dtMedical.Rows[i]["Name"].ToString();
                         f.med_type = dtMedical.Rows[i]["Code"].ToString();
                     }
                 }
@@ -929,7 +929,7 @@ namespace DordaVik.Business
                     {
                         if (dtMedical1.Rows[i]["Code"].ToString() == "21")
                         {
-                            ((Control)f.dblkcbxMedicalType).Text = dtMedical1.Rows[i]["Name"].ToString();
+                            f.dblkcbxMedicalType.Text = dtMedical1.Rows[i]["Name"].ToString();
                             f.med_type = dtMedical1.Rows[i]["Code"].ToString();
                         }
                     }
@@ -941,7 +941,7 @@ namespace DordaVik.Business
                 {
                     if (dtSw.Rows[i]["Code"].ToString() == "01")
                     {
-                        ((Control)f.dblkcbxSettelmentWay).Text = dtSw.Rows[i]["Name"].ToString();
+                        f.dblkcbxSettelmentWay.Text = dtSw.Rows[i]["Name"].ToString();
                         f.psn_setlway = dtSw.Rows[i]["Code"].ToString();
                     }
                 }
@@ -951,14 +951,14 @@ namespace DordaVik.Business
                 {
                     if (dtDisease.Rows[i]["Code"].ToString() == Global.pat.DiseasecCode)
                     {
-                        ((Control)f.dblkcbxDisease).Text = dtDisease.Rows[i]["Name"].ToString();
+                        f.dblkcbxDisease.Text = dtDisease.Rows[i]["Name"].ToString();
                         f.diseCodg = dtDisease.Rows[i]["Code"].ToString();
                     }
                 }
-                if (((Control)f.dblkcbxInsuranceType).Text != "")
-                    ((Control)f.dblkcbxInsuranceType).Enabled = false;
-                if (((Control)f.dblkcbxMedicalType).Text != "")
-                    ((Control)f.dblkcbxMedicalType).Enabled = false;
+                if (f.dblkcbxInsuranceType.Text != "")
+                    f.dblkcbxInsuranceType.Enabled = false;
+                if (f.dblkcbxMedicalType.Text != "")
+                    f.dblkcbxMedicalType.Enabled = false;
                 #endregion
 
                 JArray jaDiagnoses = new JArray();
@@ -1029,7 +1029,7 @@ namespace DordaVik.Business
                     {
                         if (dtHospType.Rows[i]["Code"].ToString() == f.iptTypeCode)
                         {
-                            ((Control)f.dblkcbxHospType).Text = dtHospType.Rows[i]["Name"].ToString();
+                            f.dblkcbxHospType.Text = dtHospType.Rows[i]["Name"].ToString();
                             f.iptTypeCode = dtHospType.Rows[i]["Code"].ToString();
                         }
                     }
@@ -1207,7 +1207,7 @@ namespace DordaVik.Business
                     {
                         if (dtInsurance.Rows[i]["Code"].ToString() == Global.pat.insuType)
                         {
-                            ((Control)f.dblkcbxInsuranceType).Text = dtInsurance.Rows[i]["Name"].ToString();
+                            f.dblkcbxInsuranceType.Text = dtInsurance.Rows[i]["Name"].ToString();
                             f.insuType = dtInsurance.Rows[i]["Code"].ToString();
                         }
                     }
@@ -1217,7 +1217,7 @@ namespace DordaVik.Business
                     {
                         if (dtMedical.Rows[i]["Code"].ToString() == "11")
                         {
-                            ((Control)f.dblkcbxMedicalType).Text = dtMedical.Rows[i]["Name"].ToString();
+                            f.dblkcbxMedicalType.Text = dtMedical.Rows[i]["Name"].ToString();
                             f.med_type = dtMedical.Rows[i]["Code"].ToString();
                         }
                     }
@@ -1227,7 +1227,7 @@ namespace DordaVik.Business
                     {
                         if (dtSw.Rows[i]["Code"].ToString() == "01")
                         {
-                            ((Control)f.dblkcbxSettelmentWay).Text = dtSw.Rows[i]["Name"].ToString();
+                            f.dblkcbxSettelmentWay.Text = dtSw.Rows[i]["Name"].ToString();
                             f.psn_setlway = dtSw.Rows[i]["Code"].ToString();
                         }
                     }
