@@ -116,10 +116,8 @@ namespace FastReportFrom
             using (var memoryStream = new MemoryStream())
             {
                 report.Save(memoryStream);
-                byte[] reportStr1 = memoryStream.ToArray();
-                string resultString = Encoding.UTF8.GetString(reportStr1);
-                byte[] byteArray = Encoding.UTF8.GetBytes(resultString);
-                string reportString = Encoding.UTF8.GetString(byteArray, 0, byteArray.Length);
+                byte[] byteArray = memoryStream.ToArray();
+                string reportString = Encoding.UTF8.GetString(byteArray);
                 byte[] preamble = { 0xEF, 0xBB, 0xBF };
 
                 if (byteArray[0] == preamble[0] && byteArray[1] == preamble[1] && byteArray[2] == preamble[2])
@@ -133,14 +131,12 @@ namespace FastReportFrom
                 try
                 {
                     JObject jObject = new JObject();
-                    JArray jArray = new JArray();
-                    JArray paramsArray = jArray;
+                    JArray paramsArray = new JArray();
                     JObject paramsObj = new JObject();
                     paramsObj.Add("templateID", templateID);
                     paramsObj.Add("contentXML", reportString);
                     paramsArray.Add(paramsObj);
-                    JArray resultArray = jArray;
-                    jObject.Add("params", resultArray);
+                    jObject.Add("params", paramsArray);
                     jObject.Add("code", "01040307");
                     jObject.Add("session", inPutParamsObj["session"]);
                     var dataURLObj = inPutParamsObj["params"][0]["dataURL"];

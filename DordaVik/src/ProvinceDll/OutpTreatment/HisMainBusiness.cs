@@ -185,10 +185,7 @@ namespace DordaVik.Business
         public int readCard(out string outParam)
         {
             outParam = "";
-            JObject joInpar = new JObject();
             ChooseCard cg = new ChooseCard();
-            JObject joCenterRtn = new JObject();
-            JObject Parameter = new JObject();
             try
             {
                 if (cg.ShowDialog() == DialogResult.OK)
