@@ -122,9 +122,9 @@ namespace FastReportFrom
 
                 if (byteArray[0] == preamble[0] && byteArray[1] == preamble[1] && byteArray[2] == preamble[2])
                 {
-                    int Length = byteArray.Length - 3;
+                    int Length = byteArray.Length - preamble.Length;
                     byte[] destinationArray = new byte[Length];
-                    Buffer.BlockCopy(byteArray, 3, destinationArray, 0, Length);
+                    Buffer.BlockCopy(byteArray, preamble.Length, destinationArray, 0, Length);
                     reportString = Encoding.UTF8.GetString(destinationArray);
 
                 }

@@ -64,7 +64,7 @@ namespace Ini
         public string IniReadValue(string Section, string Key)
         {
             StringBuilder temp = new StringBuilder(255);
-            int i = GetPrivateProfileString(Section, Key, "", temp, 255, path);
+            GetPrivateProfileString(Section, Key, "", temp, temp.Capacity, path);
 
             return temp.ToString();
         }
