@@ -514,7 +514,7 @@ namespace DordaVik.Business
                 {
                     JArray jaInfo = JArray.Parse(JsonHelper.getDestValue(joOutput, "insuinfo"));//参保信息
                     JArray jaId_insuInfo = JArray.Parse(JsonHelper.getDestValue(joOutput, "idetinfo"));//身份信息
-                    JObject cardinfo = (JObject)jaInfo[pii.insuInfoIndex];
+                    JObject selectedInsuInfo = (JObject)jaInfo[pii.insuInfoIndex];
                     JObject selectedIdInfo;
                     if (jaId_insuInfo.Count != 0)
                     {
@@ -524,15 +524,15 @@ namespace DordaVik.Business
                     {
                         selectedIdInfo=new JObject();
                     }                   
-                    cardinfo.Add("mdtrt_cert_type", Global.pat.mdtrtcertType);
-                    cardinfo.Add("mdtrt_cert_no", Global.pat.mdtrtcertNO);
+                    selectedInsuInfo.Add("mdtrt_cert_type", Global.pat.mdtrtcertType);
+                    selectedInsuInfo.Add("mdtrt_cert_no", Global.pat.mdtrtcertNO);
                     if (patInfoJson["selectedInsuInfo"] != null)//遍历是否已有该字段，有则直接赋值，无则新添加selectedInsuInfo
                     {
-                        patInfoJson["selectedInsuInfo"] = cardinfo;
+                        patInfoJson["selectedInsuInfo"] = selectedInsuInfo;
                     }
                     else
                     {
-                        patInfoJson.Property("output").AddBeforeSelf(new JProperty("selectedInsuInfo", cardinfo));
+                        patInfoJson.Property("output").AddBeforeSelf(new JProperty("selectedInsuInfo", selectedInsuInfo));
                     }
                     if (patInfoJson["selectedIdInfo"] != null)
                     {
@@ -1312,18 +1312,18 @@ namespace DordaVik.Business
                         #endregion
                         
                         #region/*3、Settlement*/                       
-                        JObject Settlement = new JObject();
-                        Settlement.Add("mdtrt_id", Global.pat.mdtrtID);
-                        Settlement.Add("psn_no", Global.pat.psn_no);
+                        JObject joMdtrtInfo = new JObject();
+                        joMdtrtInfo.Add("mdtrt_id", Global.pat.mdtrtID);
+                        joMdtrtInfo.Add("psn_no", Global.pat.psn_no);
                         Global.pat.medType = f.med_type;
-                        Settlement.Add("med_type", f.med_type);
-                        Settlement.Add("begntime", JsonHelper.getDestValue(jbpdRtn, "mdtrtinfo.begntime"));
-                        Settlement.Add("main_cond_dscr", JsonHelper.getDestValue(jbpdRtn, "mdtrtinfo.main_cond_dscr"));
-                        Settlement.Add("dise_codg", diseCodg);
-                        Settlement.Add("dise_name", diseName);
-                        Settlement.Add("birctrl_type", JsonHelper.getDestValue(jbpdRtn, "mdtrtinfo.birctrl_type"));
-                        Settlement.Add("matn_type", JsonHelper.getDestValue(jbpdRtn, "mdtrtinfo.matn_type"));
-                        Settlement.Add("exp_content", "");
+                        joMdtrtInfo.Add("med_type", f.med_type);
+                        joMdtrtInfo.Add("begntime", JsonHelper.getDestValue(jbpdRtn, "mdtrtinfo.begntime"));
+                        joMdtrtInfo.Add("main_cond_dscr", JsonHelper.getDestValue(jbpdRtn, "mdtrtinfo.main_cond_dscr"));
+                        joMdtrtInfo.Add("dise_codg", diseCodg);
+                        joMdtrtInfo.Add("dise_name", diseName);
+                        joMdtrtInfo.Add("birctrl_type", JsonHelper.getDestValue(jbpdRtn, "mdtrtinfo.birctrl_type"));
+                        joMdtrtInfo.Add("matn_type", JsonHelper.getDestValue(jbpdRtn, "mdtrtinfo.matn_type"));
+                        joMdtrtInfo.Add("exp_content", "");
                         JObject joSettle = new JObject();
                         joSettle.Add("psn_no", Global.pat.psn_no);
                         joSettle.Add("mdtrt_cert_type", Global.pat.mdtrtcertType);
@@ -1342,7 +1342,7 @@ namespace DordaVik.Business
                         #endregion
 
                         #region /*整合所有*/
-                        RegisterData.Add("mdtrtinfo", Settlement);
+                        RegisterData.Add("mdtrtinfo", joMdtrtInfo);
                         RegisterData.Add("diseinfo", jaDiseinfo);
                         RegisterData.Add("settlement", joSettle);
                         #endregion
@@ -1788,15 +1788,15 @@ namespace DordaVik.Business
             JObject inPar = new JObject();
             inPar.Add("data", joSettlement);
             #region 预结算
-            JObject jo2101 = invoker.invokeCenterService("2206", JsonHelper.setCenterInpar("2206", inPar));
+            JObject jo2206 = invoker.invokeCenterService("2206", JsonHelper.setCenterInpar("2206", inPar));
             #endregion
             #region 解析医保预结算中心返回并回传HIS转化
-            if (JsonHelper.parseCenterRtnValue(jo2101, out outParam) != 0)
+            if (JsonHelper.parseCenterRtnValue(jo2206, out outParam) != 0)
             {
                 outParam = JsonHelper.setExceptionJson(-1, "出院预结算", outParam).ToString();
                 return -1;
             }
-            JObject joSetlinfo = JObject.Parse(JsonHelper.getDestValue(jo2101, "output.setlinfo"));
+            JObject joSetlinfo = JObject.Parse(JsonHelper.getDestValue(jo2206, "output.setlinfo"));
             if (hIS.preSettlement(joSettlement, joSetlinfo, out outParam) != 0)
             {
                 outParam = JsonHelper.setExceptionJson(-1, "返回结算信息给HIS", outParam).ToString();
@@ -1804,7 +1804,7 @@ namespace DordaVik.Business
             }
             #endregion
             #region /*转换调用his*/
-            if (mIS.convertSettlementWithInsuCode(jo2101, out outParam) != 0)
+            if (mIS.convertSettlementWithInsuCode(jo2206, out outParam) != 0)
             {
                 outParam = JsonHelper.setExceptionJson(-1, "结算信息转换", outParam).ToString();
                 return -1;
@@ -1813,7 +1813,7 @@ namespace DordaVik.Business
             #region /*充值结算信息勾稽关系校验*/
             JObject jsum = new JObject();
             string errInfo = "";
-            if (hIS.sumInsuRtnSettlInfo(JObject.Parse(JsonHelper.getDestValue(jo2101, "output.setlinfo")), out jsum, out errInfo) != 0)
+            if (hIS.sumInsuRtnSettlInfo(JObject.Parse(JsonHelper.getDestValue(jo2206, "output.setlinfo")), out jsum, out errInfo) != 0)
             {
                 outParam = "勾稽关系不符合标准，请联系管理员！" + errInfo;
                 return -1;
@@ -2037,9 +2037,9 @@ namespace DordaVik.Business
                 #region 数据整合
                 JObject joSetlnfo = JObject.Parse(JsonHelper.getDestValue(joHisServieRtn, "result"));
                 joSetlnfo.Add("setl_id", JsonHelper.getDestValue(joCenterRtn, "output.setlinfo.setl_id"));//补充医保结算ID
-                JObject joRRRR = (JObject)joCenterRtn.DeepClone();
-                joRRRR.Add("hisInsuInfo", joSetlnfo);
-                outParam = joRRRR.ToString();
+                JObject joRtn = (JObject)joCenterRtn.DeepClone();
+                joRtn.Add("hisInsuInfo", joSetlnfo);
+                outParam = joRtn.ToString();
                 #endregion
                 return 0;
             }
