@@ -18,7 +18,7 @@ namespace FileInfoClass
                 {
                     if(Directory.Exists(path.Substring(0, path.LastIndexOf("\\"))))
                     {
-                        DirectoryInfo di = Directory.CreateDirectory(path);
+                        Directory.CreateDirectory(path);
                     }
                     else
                     {

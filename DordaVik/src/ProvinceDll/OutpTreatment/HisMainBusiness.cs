@@ -1286,7 +1286,6 @@ namespace DordaVik.Business
 
                         #region/*1、data*/
                         JObject MDTRTInfo = new JObject();
-                        string transactionTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                         MDTRTInfo.Add("psn_no", Global.pat.psn_no);
                         MDTRTInfo.Add("insutype", f.insuType);
                         MDTRTInfo.Add("begntime", JsonHelper.getDestValue(jbpdRtn, "mdtrtinfo.begntime"));
@@ -1683,7 +1682,6 @@ namespace DordaVik.Business
         public JObject DownloadDirectory(string funNO, string inParam)
         {
             string errInfo = "";
-            string filePath = "";
             JObject joRtn = new JObject();
             try
             {
